@@ -169,11 +169,9 @@ public class GUIscript : MonoBehaviour {
 			// Difference in days, hours, and minutes. 
 			TimeSpan difference = currentDate.Subtract(oldDate);
 			print ("Difference: "+difference); 
-			// The timer uses only the Hours and Minutes components of the difference, not
-			// TotalHours, so whole days are dropped. Example: 1 day 2 h 10 min since the stored
-			// time gives 4-2 = 2 hours and 60-11 = 49 minutes left, as if only 2 h 10 min had
-			// passed.
-			timeleftHour = 4-difference.Hours;
+			// The hours left come from the whole time passed, so a day or more counts in full.
+			// Example: 1 day 2 h 10 min since the stored time gives 4-26 = -22 hours left.
+			timeleftHour = 4-(int)difference.TotalHours;
 			timeleftMinute = 60-(difference.Minutes + 1);
 
 			// Reading the && before the ||: the grant fires once the hour count goes below zero,
@@ -191,9 +189,9 @@ public class GUIscript : MonoBehaviour {
 				// 300. The field is overwritten from PlayerPrefs further down in Start, so the
 				// stored 300 is the amount that stays.
 				money = money+200;
-				// The stored time in "sysString" is not updated when coins are granted, so the
-				// next launch measures from the same start time.
 				PlayerPrefs.SetInt ("money", PlayerPrefs.GetInt ("money")+300);
+				// The grant's time is stored, as on the first launch, so the timer starts again.
+				PlayerPrefs.SetString("sysString", System.DateTime.Now.ToBinary().ToString());
 
 			}
 			

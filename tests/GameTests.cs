@@ -146,6 +146,26 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void FreeCoinsComeFiveHoursAfterTheStoredTimeAndTheTimerStartsAgain() {
+		string prefs = Path.GetTempFileName();
+		PlayerPrefs.Load(prefs);
+		PlayerPrefs.SetInt("firstPlay", 1);
+		PlayerPrefs.SetInt("first2", 1);
+		PlayerPrefs.SetString("sysString", DateTime.Now.AddHours(-6).ToBinary().ToString());
+		Host.Launch(prefs);
+		Play("wait 0.1");
+		Assert.Equal(300, PlayerPrefs.GetInt("money"));
+		Host.Launch(prefs);
+		AdColony.videosOff = Advertisement.noAdReady = true;
+		Assert.Contains("free coins in 4#59", Crash());
+		Assert.Equal(300, PlayerPrefs.GetInt("money"));
+		PlayerPrefs.SetString("sysString", DateTime.Now.AddHours(-26).ToBinary().ToString());
+		Host.Launch(prefs);
+		Play("wait 0.1");
+		Assert.Equal(600, PlayerPrefs.GetInt("money"));
+	}
+
+	[Fact]
 	public void SettingsAreSavedAndAppliedAtTheNextLaunch() {
 		string prefs = Path.GetTempFileName();
 		Host.Launch(prefs);
