@@ -61,7 +61,7 @@ namespace UnityEngine {
 
 	public enum KeyCode { None, Escape }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum RigidbodyConstraints { None, FreezeAll }
+	public enum RigidbodyConstraints { None }
 
 	public struct Touch {
 		public TouchPhase phase;
@@ -316,9 +316,8 @@ namespace UnityEngine {
 	public class Rigidbody : Component {
 		public Vector3 velocity;
 		public bool useGravity;
-		public float mass = 1;
 		public RigidbodyConstraints constraints;
-		public void AddForce(Vector3 force) { velocity = velocity + force * (Engine.step / mass); }
+		public void AddForce(Vector3 force) { velocity = velocity + force * Engine.step; }
 	}
 
 	public class Collider : Component { }
@@ -331,15 +330,13 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public float pitch = 1, volume = 1;
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class ParticleSystem : Component {
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class Material : Object {
