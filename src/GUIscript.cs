@@ -737,7 +737,7 @@ public class GUIscript : MonoBehaviour {
 				// the total cannot go negative here.
 				money = money-200;
 					
-				PlayerPrefs.SetInt ("money", money);
+				PlayerPrefs.SetInt ("money", PlayerPrefs.GetInt ("money")-200);
 			}
 		}
 		
@@ -1063,23 +1063,26 @@ public class GUIscript : MonoBehaviour {
 	
      void OnVideoFinished (bool ad_shown)
 	{
-        canShow = false;
-        
 		Debug.Log("Ad finished.");
 		
-		// The 50 coins are granted whatever the ad_shown value is.
-		counter = 50;
+		// The 50 coins are granted only when the video was shown.
+		if(ad_shown)
+		{
+			canShow = false;
+			
+			counter = 50;
+			
+			hoeveelCoins = 50;
+			
+			adCoin();
+			
+			// The reward is stored all at once, while the on-screen money field counts up through
+			// adCoin; the prize button therefore takes its 200 from the stored total, not the field.
+			PlayerPrefs.SetInt ("money", PlayerPrefs.GetInt ("money")+50);
+		}
 		
-		hoeveelCoins = 50;
-		
-		adCoin();
-		
-		// The reward is stored all at once, while the on-screen money field counts up through
-		// adCoin. A screen that saves the field afterwards must wait for the count to finish, or
-		// the stored total will come out too low.
-		PlayerPrefs.SetInt ("money", PlayerPrefs.GetInt ("money")+50);
-		
-		AudioListener.volume = 1;
+		// The sound comes back after the video unless it is muted in settings.
+		if(PlayerPrefs.GetInt ("mute") == 0) AudioListener.volume = 1;
 	}
 	
 	public void ShowRewardedAd()
@@ -1118,7 +1121,7 @@ public class GUIscript : MonoBehaviour {
 					
 					PlayerPrefs.SetInt ("money", PlayerPrefs.GetInt ("money")+30);
 					
-					AudioListener.volume = 1;
+					if(PlayerPrefs.GetInt ("mute") == 0) AudioListener.volume = 1;
 	        
 	       		break;
 	    
@@ -1138,7 +1141,7 @@ public class GUIscript : MonoBehaviour {
 				
 				PlayerPrefs.SetInt ("money", PlayerPrefs.GetInt ("money")+15);
 				
-				AudioListener.volume = 1;
+				if(PlayerPrefs.GetInt ("mute") == 0) AudioListener.volume = 1;
 	                
 	       		break;
 	        

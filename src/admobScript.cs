@@ -15,6 +15,7 @@ public class admobScript : MonoBehaviour {
 	}
 
 	public void Start () {
+		RequestBanner();
 		RequestInterstitial();
 	}
 	public void showAd () {
@@ -25,8 +26,7 @@ public class admobScript : MonoBehaviour {
 	}
 
 	public void showBanner(bool test2){
-		// bannerView is only assigned in RequestBanner, which nothing here calls, so this needs
-		// that to have run first.
+		// bannerView is assigned in RequestBanner, which Start calls.
 		bannerView.Show();
 	}
 

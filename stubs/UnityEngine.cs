@@ -373,6 +373,13 @@ namespace UnityEngine {
 		public GUIStyleState normal = new GUIStyleState();
 	}
 
+	public enum EventType { Layout, Repaint }
+	/// <summary>The one OnGUI call of a frame here is the repaint.</summary>
+	public class Event {
+		public static Event current = new Event();
+		public EventType type = EventType.Repaint;
+	}
+
 	/// <summary>Keeps the controls drawn in a frame; a click handed in for a frame presses the first button drawn under it.</summary>
 	public static class GUI {
 		public static List<(Rect rect, string text, string style, bool button)> drawn = new List<(Rect, string, string, bool)>();
