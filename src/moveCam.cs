@@ -101,7 +101,7 @@ public class moveCam : MonoBehaviour {
 		// At fadeSpeed 0.8 a full fade from opaque to clear takes 1.25 seconds. OnGUI runs for
 		// several events a frame, so the fade advances on the repaint alone.
 		if (Event.current.type == EventType.Repaint)
-		alpha += fadeDir * fadeSpeed * Time.deltaTime;  
+			alpha += fadeDir * fadeSpeed * Time.deltaTime;  
 		alpha = Mathf.Clamp01(alpha);;  
 		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
 		

@@ -373,7 +373,7 @@ namespace UnityEngine {
 		public GUIStyleState normal = new GUIStyleState();
 	}
 
-	public enum EventType { Layout, Repaint }
+	public enum EventType { Repaint }
 	/// <summary>The one OnGUI call of a frame here is the repaint.</summary>
 	public class Event {
 		public static Event current = new Event();
