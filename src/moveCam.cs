@@ -37,14 +37,14 @@ public class moveCam : MonoBehaviour {
 	void Update () {
 		// The shake offset is added to a fixed x of 0.7, so the camera never follows the car's
 		// lane.
-		transform.position = new Vector3(0.7f+shake,transform.position.y,car.transform.position.z+-zAfstand);
+		transform.position = new Vector3(0.7f+shake,transform.position.y,car.transform.position.z-zAfstand);
 		if (isShake) {
 			shake = Mathf.Lerp(shake,shakeTarget,Time.deltaTime*10);
 		}
 		else {
 			shake = 0f;
 		}
-		timePassed = Time.time - startTime;;
+		timePassed = Time.time - startTime;
 	}
 
 	public void makeShake(){
@@ -102,7 +102,7 @@ public class moveCam : MonoBehaviour {
 		// several events a frame, so the fade advances on the repaint alone.
 		if (Event.current.type == EventType.Repaint)
 			alpha += fadeDir * fadeSpeed * Time.deltaTime;  
-		alpha = Mathf.Clamp01(alpha);;  
+		alpha = Mathf.Clamp01(alpha);  
 		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
 		
 		GUI.depth = drawDepth;
