@@ -548,22 +548,22 @@ public class GUIscript : MonoBehaviour {
 			{
 				// Six offset copies in the shadow style, drawn before the main style, make an
 				// outline of Y/200 pixels around the text.
-				GUI.Box(new Rect(Y/100-Y/200, Y/100, X-X/50, Y/10), string.Empty+score, styleScoreS);
-				GUI.Box(new Rect(Y/100+Y/200, Y/100, X-X/50, Y/10), string.Empty+score, styleScoreS);
-				GUI.Box(new Rect(Y/100-Y/200, Y/100-Y/200, X-X/50, Y/10), string.Empty+score, styleScoreS);
-				GUI.Box(new Rect(Y/100+Y/200, Y/100-Y/200, X-X/50, Y/10), string.Empty+score, styleScoreS);
-				GUI.Box(new Rect(Y/100-Y/200, Y/100+Y/200, X-X/50, Y/10), string.Empty+score, styleScoreS);
-				GUI.Box(new Rect(Y/100+Y/200, Y/100+Y/200, X-X/50, Y/10), string.Empty+score, styleScoreS);
-				GUI.Box(new Rect(Y/100, Y/100, X-X/50, Y/10), string.Empty+score, styleScore);
+				GUI.Box(new Rect(Y/100-Y/200, Y/100, X-X/50, Y/10), score.ToString(), styleScoreS);
+				GUI.Box(new Rect(Y/100+Y/200, Y/100, X-X/50, Y/10), score.ToString(), styleScoreS);
+				GUI.Box(new Rect(Y/100-Y/200, Y/100-Y/200, X-X/50, Y/10), score.ToString(), styleScoreS);
+				GUI.Box(new Rect(Y/100+Y/200, Y/100-Y/200, X-X/50, Y/10), score.ToString(), styleScoreS);
+				GUI.Box(new Rect(Y/100-Y/200, Y/100+Y/200, X-X/50, Y/10), score.ToString(), styleScoreS);
+				GUI.Box(new Rect(Y/100+Y/200, Y/100+Y/200, X-X/50, Y/10), score.ToString(), styleScoreS);
+				GUI.Box(new Rect(Y/100, Y/100, X-X/50, Y/10), score.ToString(), styleScore);
 			}
 			
-			GUI.Box(new Rect(X-Y/11-Y/200, Y/100, Y/20, Y/10), string.Empty+money, styleScoreS2);
-			GUI.Box(new Rect(X-Y/11+Y/200, Y/100, Y/20, Y/10), string.Empty+money, styleScoreS2);
-			GUI.Box(new Rect(X-Y/11-Y/200, Y/100-Y/200, Y/20, Y/10), string.Empty+money, styleScoreS2);
-			GUI.Box(new Rect(X-Y/11+Y/200, Y/100-Y/200, Y/20, Y/10), string.Empty+money, styleScoreS2);
-			GUI.Box(new Rect(X-Y/11-Y/200, Y/100+Y/200, Y/20, Y/10), string.Empty+money, styleScoreS2);
-			GUI.Box(new Rect(X-Y/11+Y/200, Y/100+Y/200, Y/20, Y/10), string.Empty+money, styleScoreS2);
-			GUI.Box(new Rect(X-Y/11, Y/100, Y/20, Y/10), string.Empty+money, styleScore2);
+			GUI.Box(new Rect(X-Y/11-Y/200, Y/100, Y/20, Y/10), money.ToString(), styleScoreS2);
+			GUI.Box(new Rect(X-Y/11+Y/200, Y/100, Y/20, Y/10), money.ToString(), styleScoreS2);
+			GUI.Box(new Rect(X-Y/11-Y/200, Y/100-Y/200, Y/20, Y/10), money.ToString(), styleScoreS2);
+			GUI.Box(new Rect(X-Y/11+Y/200, Y/100-Y/200, Y/20, Y/10), money.ToString(), styleScoreS2);
+			GUI.Box(new Rect(X-Y/11-Y/200, Y/100+Y/200, Y/20, Y/10), money.ToString(), styleScoreS2);
+			GUI.Box(new Rect(X-Y/11+Y/200, Y/100+Y/200, Y/20, Y/10), money.ToString(), styleScoreS2);
+			GUI.Box(new Rect(X-Y/11, Y/100, Y/20, Y/10), money.ToString(), styleScore2);
 			GUI.Box(new Rect(X-Y/25, Y/45, Y/30, Y/30), "0", styleScore3);
 			GUI.Box(new Rect(X-Y/26, Y/40, Y/40, Y/38), string.Empty, styleCoin);
 		}
@@ -750,7 +750,7 @@ public class GUIscript : MonoBehaviour {
 		{
 			if(chooseCar)
 			{
-				GUI.Box(new Rect(X/2-X/4, Y/4.5f, X/2, Y/2), string.Empty+carName, styleCarName);
+				GUI.Box(new Rect(X/2-X/4, Y/4.5f, X/2, Y/2), carName, styleCarName);
 				
 				if(!hideChooseCarButton)
 				{
@@ -786,13 +786,13 @@ public class GUIscript : MonoBehaviour {
 			}
 			if(!hideWinPriceButton)
 			{
-				GUI.Box(new Rect(X/2-Y/22+Y/50 -Y/100, Y/8-Y/10-bottemButtons, Y/11, Y/10), string.Empty+score, styleScoreFinal);
-				GUI.Box(new Rect(X/2-Y/22+Y/50 +Y/100, Y/8-Y/10-bottemButtons, Y/11, Y/10), string.Empty+score, styleScoreFinal);
-				GUI.Box(new Rect(X/2-Y/22+Y/50 -Y/100, Y/8-Y/100-Y/10-bottemButtons, Y/11, Y/10), string.Empty+score, styleScoreFinal);
-				GUI.Box(new Rect(X/2-Y/22+Y/50 +Y/100, Y/8-Y/100-Y/10-bottemButtons, Y/11, Y/10), string.Empty+score, styleScoreFinal);
-				GUI.Box(new Rect(X/2-Y/22+Y/50 -Y/100, Y/8+Y/100-Y/10-bottemButtons, Y/11, Y/10), string.Empty+score, styleScoreFinal);
-				GUI.Box(new Rect(X/2-Y/22+Y/50 +Y/100, Y/8+Y/100-Y/10-bottemButtons, Y/11, Y/10), string.Empty+score, styleScoreFinal);
-				GUI.Box(new Rect(X/2-Y/22+Y/50, Y/8f-Y/10-bottemButtons, Y/11, Y/10), string.Empty+score, styleScoreFinal2);
+				GUI.Box(new Rect(X/2-Y/22+Y/50 -Y/100, Y/8-Y/10-bottemButtons, Y/11, Y/10), score.ToString(), styleScoreFinal);
+				GUI.Box(new Rect(X/2-Y/22+Y/50 +Y/100, Y/8-Y/10-bottemButtons, Y/11, Y/10), score.ToString(), styleScoreFinal);
+				GUI.Box(new Rect(X/2-Y/22+Y/50 -Y/100, Y/8-Y/100-Y/10-bottemButtons, Y/11, Y/10), score.ToString(), styleScoreFinal);
+				GUI.Box(new Rect(X/2-Y/22+Y/50 +Y/100, Y/8-Y/100-Y/10-bottemButtons, Y/11, Y/10), score.ToString(), styleScoreFinal);
+				GUI.Box(new Rect(X/2-Y/22+Y/50 -Y/100, Y/8+Y/100-Y/10-bottemButtons, Y/11, Y/10), score.ToString(), styleScoreFinal);
+				GUI.Box(new Rect(X/2-Y/22+Y/50 +Y/100, Y/8+Y/100-Y/10-bottemButtons, Y/11, Y/10), score.ToString(), styleScoreFinal);
+				GUI.Box(new Rect(X/2-Y/22+Y/50, Y/8f-Y/10-bottemButtons, Y/11, Y/10), score.ToString(), styleScoreFinal2);
 				styleScore.fontSize = Y/25;
 				styleScoreS.fontSize = Y/25;
 				
@@ -808,7 +808,7 @@ public class GUIscript : MonoBehaviour {
 			
 			if(nieuw)
 			{
-				GUI.Box(new Rect(X/2-X/4, Y/4.5f, X/2, Y/2), string.Empty+carName, styleCarName);
+				GUI.Box(new Rect(X/2-X/4, Y/4.5f, X/2, Y/2), carName, styleCarName);
 				GUI.Box(new Rect(X/2-X/4, Y-Y/6, X/2, Y/2), "new", styleCarName);
 			}
 			
@@ -816,7 +816,7 @@ public class GUIscript : MonoBehaviour {
 			
 			if(helaas)
 			{
-				GUI.Box(new Rect(X/2-X/4, Y/4.5f, X/2, Y/2), string.Empty+carName, styleCarName);
+				GUI.Box(new Rect(X/2-X/4, Y/4.5f, X/2, Y/2), carName, styleCarName);
 				GUI.Box(new Rect(X/2-X/4, Y-Y/6, X/2, Y/2), "try again", styleCarName);
 			}
 			
@@ -871,7 +871,7 @@ public class GUIscript : MonoBehaviour {
 				if(money > 199)
 				{
 					if(!canShow)
-						GUI.Box(new Rect(-Y-bottemButtons*10-X/100, Y/2.2f, X*1.05f, Y/10), string.Empty+hoeveelCoins+" coins earned", styleEarned);
+						GUI.Box(new Rect(-Y-bottemButtons*10-X/100, Y/2.2f, X*1.05f, Y/10), hoeveelCoins+" coins earned", styleEarned);
 						
 					GUI.Box(new Rect(-Y-bottemButtons*10-X/100, Y/3, X*1.05f, Y/10), "   Win a new car", styleGreyBox);
 					
@@ -890,8 +890,8 @@ public class GUIscript : MonoBehaviour {
 				else
 				{		
 					if(!canShow)
-						GUI.Box(new Rect(-Y-bottemButtons*10-X/100, Y/2.2f, X*1.05f, Y/10), string.Empty+hoeveelCoins+" coins earned", styleEarned);
-					GUI.Box(new Rect(-Y-bottemButtons*10-X/100, Y/3, X*1.05f, Y/10), string.Empty+(200-money).ToString("F0")+" coins to go", styleCoinsToGo);
+						GUI.Box(new Rect(-Y-bottemButtons*10-X/100, Y/2.2f, X*1.05f, Y/10), hoeveelCoins+" coins earned", styleEarned);
+					GUI.Box(new Rect(-Y-bottemButtons*10-X/100, Y/3, X*1.05f, Y/10), (200-money).ToString("F0")+" coins to go", styleCoinsToGo);
 				}
 					
 					
@@ -943,13 +943,13 @@ public class GUIscript : MonoBehaviour {
 		
 		if(showMinus && !af)
 		{
-			GUI.Box(new Rect(Y/100-Y/200, Y/20, X-X/50, Y/10), string.Empty+plusMin+" "+minder2, styleScoreS);
-			GUI.Box(new Rect(Y/100+Y/200, Y/20, X-X/50, Y/10), string.Empty+plusMin+" "+minder2, styleScoreS);
-			GUI.Box(new Rect(Y/100-Y/200, Y/20-Y/200, X-X/50, Y/10), string.Empty+plusMin+" "+minder2, styleScoreS);
-			GUI.Box(new Rect(Y/100+Y/200, Y/20-Y/200, X-X/50, Y/10), string.Empty+plusMin+" "+minder2, styleScoreS);
-			GUI.Box(new Rect(Y/100-Y/200, Y/20+Y/200, X-X/50, Y/10), string.Empty+plusMin+" "+minder2, styleScoreS);
-			GUI.Box(new Rect(Y/100+Y/200, Y/20+Y/200, X-X/50, Y/10), string.Empty+plusMin+" "+minder2, styleScoreS);
-			GUI.Box(new Rect(Y/100, Y/20, X-X/50, Y/10), string.Empty+plusMin+" "+minder2, styleMinus);
+			GUI.Box(new Rect(Y/100-Y/200, Y/20, X-X/50, Y/10), plusMin+" "+minder2, styleScoreS);
+			GUI.Box(new Rect(Y/100+Y/200, Y/20, X-X/50, Y/10), plusMin+" "+minder2, styleScoreS);
+			GUI.Box(new Rect(Y/100-Y/200, Y/20-Y/200, X-X/50, Y/10), plusMin+" "+minder2, styleScoreS);
+			GUI.Box(new Rect(Y/100+Y/200, Y/20-Y/200, X-X/50, Y/10), plusMin+" "+minder2, styleScoreS);
+			GUI.Box(new Rect(Y/100-Y/200, Y/20+Y/200, X-X/50, Y/10), plusMin+" "+minder2, styleScoreS);
+			GUI.Box(new Rect(Y/100+Y/200, Y/20+Y/200, X-X/50, Y/10), plusMin+" "+minder2, styleScoreS);
+			GUI.Box(new Rect(Y/100, Y/20, X-X/50, Y/10), plusMin+" "+minder2, styleMinus);
 		}
 		
 		

@@ -135,7 +135,7 @@ public class IAPscript : MonoBehaviour {
 		if (tekoop && ready){
 			// The button is centred horizontally, Y/7 wide and placed in the bottom tenth of the
 			// screen; prices are shown with two decimals.
-			if ( GUI.Button(new Rect(X/2-Y/14,Y-Y/10,Y/7,Y/12),string.Empty+items[item].isoCurrencySymbol+ " "+(items[item].priceInLocalCurrency).ToString("F2"),styleKoop)){
+			if ( GUI.Button(new Rect(X/2-Y/14,Y-Y/10,Y/7,Y/12),items[item].isoCurrencySymbol+ " "+(items[item].priceInLocalCurrency).ToString("F2"),styleKoop)){
 				aantalItems = items.Length;
 				
 				Unibiller.initiatePurchase(items[item],string.Empty);
@@ -146,7 +146,7 @@ public class IAPscript : MonoBehaviour {
 		if (showMsg){
 			// The box is 5% wider than the screen and starts slightly left so it spans the full
 			// width.
-			GUI.Box (new Rect(-X/100,Y/2-Y/20,X*1.05f,Y/10),string.Empty+msg,styleMsg);
+			GUI.Box (new Rect(-X/100,Y/2-Y/20,X*1.05f,Y/10),msg,styleMsg);
 		}
 	}
 }
