@@ -826,7 +826,7 @@ public class GUIscript : MonoBehaviour {
 			
 			
 			if(
-				GUI.Button(new Rect(X/2-Y/14, +Y+bottemButtons, Y/7, Y/14), string.Empty, styleRE)
+				GUI.Button(new Rect(X/2-Y/14, Y+bottemButtons, Y/7, Y/14), string.Empty, styleRE)
 			)
 			{
 				btnBeep.audio.Play();
@@ -839,7 +839,7 @@ public class GUIscript : MonoBehaviour {
 			}
 			
 			if(
-				GUI.Button(new Rect(X/2-Y/14-Y/6, +Y+bottemButtons, Y/7, Y/14), string.Empty, styleLEA)
+				GUI.Button(new Rect(X/2-Y/14-Y/6, Y+bottemButtons, Y/7, Y/14), string.Empty, styleLEA)
 			)
 			{
 				btnBeep.audio.Play();
@@ -851,7 +851,7 @@ public class GUIscript : MonoBehaviour {
 			
 			
 			if(
-				GUI.Button(new Rect(X/2-Y/14+Y/6, +Y+bottemButtons, Y/7, Y/14), string.Empty, styleSet)
+				GUI.Button(new Rect(X/2-Y/14+Y/6, Y+bottemButtons, Y/7, Y/14), string.Empty, styleSet)
 			)
 			{
 				btnBeep.audio.Play();

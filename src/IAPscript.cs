@@ -70,7 +70,7 @@ public class IAPscript : MonoBehaviour {
 		Debug.Log("Transactions restored.");
 
 		showMsg = true;
-		msg = ("Transactions restored");
+		msg = "Transactions restored";
 		Invoke ("msgFalse", 3f);
 	}
 	
@@ -95,7 +95,7 @@ public class IAPscript : MonoBehaviour {
 		GameObject.Find ("ex"+(item+1).ToString("F0")).transform.renderer.material.mainTexture = tex[item];
 
 		showMsg = true;
-		msg = ("Purchase succesfull");
+		msg = "Purchase succesfull";
 		Invoke ("msgFalse", 3f);
 	}
 	
@@ -103,7 +103,7 @@ public class IAPscript : MonoBehaviour {
 		Debug.Log("Purchase cancelled: " + item.Id);
 
 		showMsg = true;
-		msg = ("Purchase cancelled");
+		msg = "Purchase cancelled";
 		Invoke ("msgFalse", 3f);
 	}
 	
@@ -115,7 +115,7 @@ public class IAPscript : MonoBehaviour {
 		Debug.Log("Purchase deferred blud: " + item.Id);
 		
 		showMsg = true;
-		msg = ("Purchase deferred blud");
+		msg = "Purchase deferred blud";
 		Invoke ("msgFalse", 3f);
 	}
 	
@@ -123,7 +123,7 @@ public class IAPscript : MonoBehaviour {
 		Debug.Log("Purchase failed: " + item.Id);
 
 		showMsg = true;
-		msg = ("Purchase failed");
+		msg = "Purchase failed";
 		Invoke ("msgFalse", 3f);
 	}
 
@@ -135,7 +135,7 @@ public class IAPscript : MonoBehaviour {
 		if (tekoop && ready){
 			// The button is centred horizontally, Y/7 wide and placed in the bottom tenth of the
 			// screen; prices are shown with two decimals.
-			if ( GUI.Button(new Rect(X/2-Y/14,Y-Y/10,Y/7,Y/12),items[item].isoCurrencySymbol+ " "+(items[item].priceInLocalCurrency).ToString("F2"),styleKoop)){
+			if ( GUI.Button(new Rect(X/2-Y/14,Y-Y/10,Y/7,Y/12),items[item].isoCurrencySymbol+ " "+items[item].priceInLocalCurrency.ToString("F2"),styleKoop)){
 				aantalItems = items.Length;
 				
 				Unibiller.initiatePurchase(items[item],string.Empty);
